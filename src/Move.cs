@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Local character controller: Update turns and walks, FixedUpdate runs jump, crouch and dive, and
+/// Local character controller: Update turns and walks, FixedUpdate runs jump, crouch, dive and long jump, and
 /// collisions trigger the wall jump.
 /// </summary>
 public class Move : MonoBehaviour
@@ -127,6 +127,7 @@ public class Move : MonoBehaviour
         jumpp();
         Crouching();
         Dive();
+        Long_Jump();
 
     }
 

@@ -3,6 +3,75 @@ using UnityEngine;
 public partial class PlayerController : MonoBehaviour
 
 {
+    public Animator animator;
+    public CharacterController characterController;
+    public Rigidbody rigidBody;
+    public Camera playerCamera;
+    public float jumpInHeight2;
+    public LayerMask collisionLayers;
+    public Grounded grounded = new Grounded();
+    public Swimming swimming = new Swimming();
+    public Movement movement = new Movement();
+
+    public bool inWater, notInWaterCollider, currentlyOnWall, currentlyClimbingWall, turnBack, back2;
+    public bool firstPersonStart, enabledLastUpdate, inFirstPersonMode;
+    public float outOfWaterTimer, noCollisionWithWaterTimer, noCollisionWithWaterSplashTimer, xDeg, yDeg;
+    public RaycastHit hit;
+    public Vector3 colliderBottom2, colliderTop2, colliderLeft2, colliderRight2;
+
+    [System.Serializable]
+    public class Grounded
+    {
+        public bool currentlyGrounded;
+    }
+
+    [System.Serializable]
+    public class Swimming
+    {
+        public bool allowSwimming;
+    }
+
+    [System.Serializable]
+    public class Movement
+    {
+        public FirstPerson firstPerson = new FirstPerson();
+    }
+
+    [System.Serializable]
+    public class FirstPerson
+    {
+        public string firstPersonInputButton;
+        public bool switchToFirstPersonIfInputButtonPressed, onlyRotateWithCamera;
+    }
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+        characterController = GetComponent<CharacterController>();
+        rigidBody = GetComponent<Rigidbody>();
+    }
+
+    void Update()
+    {
+        noCollisionWithWaterTimer += Time.deltaTime;
+        noCollisionWithWaterSplashTimer += Time.deltaTime;
+        outOfWaterTimer = inWater ? 0 : outOfWaterTimer + Time.deltaTime;
+        Swim9();
+        // Swim9 sets the timer back to 0 when its rays meet water.
+        inWater = noCollisionWithWaterTimer == 0;
+        if (inWater && animator != null && !animator.GetCurrentAnimatorStateInfo(0).IsName("Swimming"))
+        {
+            animator.CrossFade("Swimming", 0.0075f, -1, 0);
+        }
+        grounded.currentlyGrounded = Physics.Raycast(colliderBottom2 + 0.1f * Vector3.up, Vector3.down, out RaycastHit ground, 0.2f);
+        inFirstPersonMode = firstPersonStart;
+        if (playerCamera)
+        {
+            xDeg = playerCamera.transform.eulerAngles.y;
+            yDeg = playerCamera.transform.eulerAngles.x;
+        }
+    }
+
 
     private void Swim9()
     {
