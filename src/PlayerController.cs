@@ -63,7 +63,7 @@ public partial class PlayerController : MonoBehaviour
         {
             animator.CrossFade("Swimming", 0.0075f, -1, 0);
         }
-        grounded.currentlyGrounded = Physics.Raycast(colliderBottom2 + 0.1f * Vector3.up, Vector3.down, out RaycastHit ground, 0.2f);
+        grounded.currentlyGrounded = Physics.Raycast(colliderBottom2 + 0.1f * Vector3.up, Vector3.down, out _, 0.2f);
         inFirstPersonMode = firstPersonStart;
         if (playerCamera)
         {
