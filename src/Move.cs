@@ -48,10 +48,14 @@ public class Move : MonoBehaviour
     public float LonggSpeed;
     public bool LonggJump;
     public float ForzessJump, Longg_T;
+    float velocidadInicial, rotacionInicial, saltoInicial;
     void Start()
     {
         anim = GetComponent<Animator>();
         rb = GetComponent<Rigidbody>();
+        velocidadInicial = velocidadMovimiento;
+        rotacionInicial = velosidadRotacion;
+        saltoInicial = jumpForce;
     }
 
     void Update()
@@ -98,7 +102,7 @@ public class Move : MonoBehaviour
             saltar_T = 0f;
         }
         //ground_pound
-        if (Input.GetKeyDown(KeyCode.O))
+        if (Input.GetKey(KeyCode.O))
         {
             velosidadTiempo += 1f * Time.deltaTime;
             if (velosidadTiempo < 0.35f)
@@ -139,7 +143,7 @@ public class Move : MonoBehaviour
         if (Input.GetKey(KeyCode.LeftShift))
         {
             // Crouch is blocked only with the vertical axis fully back at -1; crouching zeroes the
-            // speeds Update uses.
+            // speeds Update uses until LeftShift is released.
             if (y > -1f)
             {
                 Crouchingg = true;
@@ -153,6 +157,8 @@ public class Move : MonoBehaviour
         {
             Crouchingg = false;
             anim.SetBool("crouchingg", false);
+            velocidadMovimiento = velocidadInicial;
+            velosidadRotacion = rotacionInicial;
             if (y > -0.99f)//bakrflip
             {
                 // Space also drives jumpp this step, so both lifts add. The net backflip rise per
@@ -169,6 +175,7 @@ public class Move : MonoBehaviour
                 else
                 {
                     Bakflip = false;
+                    anim.SetBool("bakflip", false);
                 }
 
             }
@@ -189,7 +196,7 @@ public class Move : MonoBehaviour
             if (Divee_T < 0.35f)
             {
                 Divee = true;
-                // From here on, jumpp lifts by zero.
+                // Until L is released, jumpp lifts by zero.
                 jumpForce = 0;
                 anim.SetBool("divee", true);
                 // The forward step scales with DiveSpeed squared: DiveSpeed 5 at a 0.02 s step
@@ -209,6 +216,7 @@ public class Move : MonoBehaviour
             Divee = false;
             anim.SetBool("divee", false);
             Divee_T = 0f;
+            jumpForce = saltoInicial;
         }
     }
     //Long_jump
@@ -253,12 +261,10 @@ public class Move : MonoBehaviour
         if (collision.gameObject.CompareTag("Wall"))
         {
 
-            // Runs before Walll is set, so it reads the value left by the last exit; it fires only
-            // at contact start.
+            Walll = true;
             this.Wall_Jumping();
             // Wall contact counts as grounded until the wall is left.
             isGrounded = true;
-            Walll = true;
         }
     }
 

@@ -152,12 +152,13 @@ public partial class PlayerController : MonoBehaviour
             }
         }
 
-        // Each ray starts jumpInHeight2 below its end point and runs toward the opposite end, so
-        // water slightly beneath or beside the collider counts. Later casts run only if earlier
-        // ones miss, and hit keeps the first hit found.
-        if (Physics.Raycast(colliderBottom2 - new Vector3(0, jumpInHeight2, 0), (colliderTop2 - colliderBottom2), out hit, collisionLayers) || Physics.Raycast(colliderTop2 - new Vector3(0, jumpInHeight2, 0), (colliderBottom2 - colliderTop2), out hit, collisionLayers)
-            || Physics.Raycast(colliderLeft2 - new Vector3(0, jumpInHeight2, 0), (colliderRight2 - colliderLeft2), out hit, collisionLayers)
-            || Physics.Raycast(colliderRight2 - new Vector3(0, jumpInHeight2, 0), (colliderLeft2 - colliderRight2), out hit, collisionLayers))
+        // Each ray starts jumpInHeight2 below its end point and runs the collider's height or width
+        // toward the opposite end, so water slightly beneath or beside the collider counts. Later
+        // casts run only if earlier ones miss, and hit keeps the first hit found.
+        float height2 = (colliderTop2 - colliderBottom2).magnitude, width2 = (colliderRight2 - colliderLeft2).magnitude;
+        if (Physics.Raycast(colliderBottom2 - new Vector3(0, jumpInHeight2, 0), (colliderTop2 - colliderBottom2), out hit, height2, collisionLayers) || Physics.Raycast(colliderTop2 - new Vector3(0, jumpInHeight2, 0), (colliderBottom2 - colliderTop2), out hit, height2, collisionLayers)
+            || Physics.Raycast(colliderLeft2 - new Vector3(0, jumpInHeight2, 0), (colliderRight2 - colliderLeft2), out hit, width2, collisionLayers)
+            || Physics.Raycast(colliderRight2 - new Vector3(0, jumpInHeight2, 0), (colliderLeft2 - colliderRight2), out hit, width2, collisionLayers))
         {
 
             // Only a hit on the "Water" layer resets the timers, and only while swimming is

@@ -21,8 +21,8 @@ public class walls : MonoBehaviour
         if (Input.GetKey(KeyCode.Space) && Walll == true)
         {
             Walll = true;
-            // The sideways step uses the fixed timestep, the upward step uses frame time.
-            transform.Translate(Vector3.right * Speed_wall * Time.fixedDeltaTime);
+            // Both steps scale by frame time.
+            transform.Translate(Vector3.right * Speed_wall * Time.deltaTime);
             transform.Translate(Vector3.up * Speed_wall_Jump * Time.deltaTime);
             isGrounded = false;
         }
@@ -46,10 +46,10 @@ public class walls : MonoBehaviour
         {
             isGrounded = false;
         }
-        // Leaving a wall keeps Walll set; leaving any other collider, ground included, clears it.
+        // Leaving any collider, a wall or the ground, clears Walll.
         if (collision.gameObject.CompareTag("Wall"))
         {
-            Walll = true;
+            Walll = false;
         }
         else
         {

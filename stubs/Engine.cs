@@ -120,12 +120,12 @@ public static class Input
 
 public static class Physics
 {
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = -5)
     {
         hitInfo = default;
-        var d = direction * (1 / (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y + direction.z * direction.z));
+        var d = direction * (1 / direction.magnitude);
         float nearest = maxDistance;
-        foreach (var c in Engine.Colliders().Where(c => c.gameObject.layer != LayerMask.NameToLayer("Ignore Raycast")))
+        foreach (var c in Engine.Colliders().Where(c => (layerMask >> c.gameObject.layer & 1) == 1))
         {
             float enter = float.NegativeInfinity, leave = float.PositiveInfinity;
             for (int a = 0; a < 3; a++)

@@ -14,6 +14,7 @@ public struct Vector3
     public float x, y, z;
     public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
     internal float this[int axis] => axis == 0 ? x : axis == 1 ? y : z;
+    public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
     public static Vector3 up => new Vector3(0, 1);
     public static Vector3 down => new Vector3(0, -1);
     public static Vector3 forward => new Vector3(0, 0, 1);

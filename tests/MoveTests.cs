@@ -27,7 +27,7 @@ public class MoveTests
     }
 
     [Fact]
-    public void VerticalWalksHorizontalTurnsAndLeftShiftCrouchesToAStop()
+    public void VerticalWalksHorizontalTurnsAndLeftShiftCrouchesToAStopUntilReleased()
     {
         move.velocidadMovimiento = 5;
         move.velosidadRotacion = 90;
@@ -38,6 +38,8 @@ public class MoveTests
         Engine.Run(1, "LeftShift");
         Assert.True(move.Crouchingg && On("crouchingg"));
         Assert.Equal(0, move.velocidadMovimiento + move.velosidadRotacion);
+        Engine.Run(2, "Vertical=1");
+        Assert.Equal(0.3f, At.z, 3);
     }
 
     [Fact]
@@ -50,30 +52,33 @@ public class MoveTests
         Assert.True(move.Bakflip);
         // Update reads the axis after FixedUpdate, so the backflip sees it a frame later.
         Engine.Run(1, "Vertical=-1");
+        Assert.False(On("bakflip"));
         Engine.Run(1, "Space", "Vertical=-1");
         Assert.False(move.Bakflip);
         Assert.Equal(0.12f, At.y, 4);
     }
 
     [Fact]
-    public void DiveMovesForwardForOverAThirdOfASecondAndEndsTheJumpForce()
+    public void DiveMovesForwardForOverAThirdOfASecondAndHoldsTheJumpForceAtZero()
     {
         move.DiveSpeed = 5;
         Engine.Run(20, "L");
         Assert.Equal(17 * 0.5f, At.z, 3);
         Assert.Equal(0, move.jumpForce);
         Assert.False(On("divee"));
+        Engine.Run(1);
+        Assert.Equal(10, move.jumpForce);
     }
 
     [Fact]
-    public void GroundPoundOnlyOnTheFrameOGoesDown()
+    public void GroundPoundWhileOIsHeldForOverAThirdOfASecond()
     {
         move.velosidad_Negativa = 5;
-        Engine.Run(1, "O");
+        Engine.Run(17, "O");
         Assert.True(move.Ground_Poundd);
         Engine.Run(1, "O");
         Assert.False(move.Ground_Poundd);
-        Assert.Equal(0.1f, At.z, 4);
+        Assert.Equal(1.7f, At.z, 4);
     }
 
     [Fact]
@@ -93,7 +98,7 @@ public class MoveTests
     }
 
     [Fact]
-    public void TouchingASecondWallWhileOnTheFirstWithSpaceJumpsAndTurns()
+    public void TouchingAWallWithSpaceJumpsAndTurns()
     {
         move.jumpForce = 0;
         move.Speed_wall = 2;
@@ -101,9 +106,6 @@ public class MoveTests
         move.gameObject.AddComponent<Rigidbody>();
         move.gameObject.AddComponent<CapsuleCollider>();
         Scene.Box(0, 0, 1, new Vector3(4, 2, 1), "Wall");
-        Engine.Run(1, "Space");
-        Assert.Equal(0, At.y);
-        Scene.Box(1, 0, 0, new Vector3(1, 2, 4), "Wall");
         Engine.Run(1, "Space");
         Assert.Equal(0.16f, At.y, 4);
         Assert.Equal(180, move.transform.eulerAngles.y, 3);
@@ -123,7 +125,7 @@ public class SceneScriptTests
     }
 
     [Fact]
-    public void WallsClimbAfterAWallContactUntilAGroundContact()
+    public void WallsClimbWhileOnAWallUntilAGroundContact()
     {
         var trepador = Scene.Make<walls>(0, 0.6f, 0);
         trepador.Speed_wall = 1;
@@ -131,13 +133,19 @@ public class SceneScriptTests
         trepador.gameObject.AddComponent<Rigidbody>();
         trepador.gameObject.AddComponent<BoxCollider>();
         Engine.Run(1, "Space");
-        Scene.Box(0, 0.6f, 1, new Vector3(4, 4, 1), "Wall");
+        var muro = Scene.Box(0, 0.6f, 1, new Vector3(4, 4, 1), "Wall");
         Engine.Run(1, "Space");
         Assert.Equal(0.02f, trepador.transform.position.x, 4);
         Assert.Equal(0.7f, trepador.transform.position.y, 4);
+        muro.SetActive(false);
+        Engine.Run(2, "Space");
+        Assert.Equal(0.7f, trepador.transform.position.y, 4);
+        muro.SetActive(true);
+        Engine.Run(1, "Space");
+        Assert.Equal(0.8f, trepador.transform.position.y, 4);
         Scene.Box(0, 0, 0, new Vector3(10, 1, 10), "Ground");
         Engine.Run(1, "Space");
-        Assert.Equal(0.7f, trepador.transform.position.y, 4);
+        Assert.Equal(0.8f, trepador.transform.position.y, 4);
     }
 
     [Fact]

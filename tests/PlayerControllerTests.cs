@@ -41,6 +41,8 @@ public class PlayerControllerTests
         Assert.Equal("Swimming", State);
         Go(1.3f, 0, 2);
         Assert.Equal("Falling", State);
+        Go(9, 3, 1);
+        Assert.Equal("Falling", State);
     }
 
     [Fact]
@@ -55,9 +57,11 @@ public class PlayerControllerTests
     [Fact]
     public void OtherCollidersLeaveTheTimersRunningUntilFiveSecondsOutOfWater()
     {
-        var roof = Scene.Box(0, 3, 0, new Vector3(1, 1, 1));
-        Engine.Run(200);
-        Assert.Equal(roof.transform, player.hit.transform);
+        Engine.Run(199);
+        Assert.Null(player.hit.transform);
+        player.collisionLayers = -5;
+        Engine.Run(1);
+        Assert.True(player.hit.transform.gameObject.CompareTag("Ground"));
         Assert.False(player.inWater || player.notInWaterCollider);
         Engine.Run(60);
         Assert.True(player.notInWaterCollider);
