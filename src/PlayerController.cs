@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class PlayerController : MonoBehaviour
+public class PlayerController : MonoBehaviour
 
 {
     public Animator animator;
@@ -56,8 +56,8 @@ public partial class PlayerController : MonoBehaviour
         noCollisionWithWaterTimer += Time.deltaTime;
         noCollisionWithWaterSplashTimer += Time.deltaTime;
         outOfWaterTimer = inWater ? 0 : outOfWaterTimer + Time.deltaTime;
-        Swim9();
-        // Swim9 sets the timer back to 0 when its rays meet water.
+        Swim();
+        // Swim sets the timer back to 0 when its rays meet water.
         inWater = noCollisionWithWaterTimer == 0;
         if (inWater && animator != null && !animator.GetCurrentAnimatorStateInfo(0).IsName("Swimming"))
         {
@@ -73,7 +73,7 @@ public partial class PlayerController : MonoBehaviour
     }
 
 
-    private void Swim9()
+    private void Swim()
     {
         // If player is at dry land and has a player controller animator, start or return to movement
         if (animator != null && !inWater)
@@ -155,10 +155,10 @@ public partial class PlayerController : MonoBehaviour
         // Each ray starts jumpInHeight2 below its end point and runs the collider's height or width
         // toward the opposite end, so water slightly beneath or beside the collider counts. Later
         // casts run only if earlier ones miss, and hit keeps the first hit found.
-        float height2 = (colliderTop2 - colliderBottom2).magnitude, width2 = (colliderRight2 - colliderLeft2).magnitude;
-        if (Physics.Raycast(colliderBottom2 - new Vector3(0, jumpInHeight2, 0), (colliderTop2 - colliderBottom2), out hit, height2, collisionLayers) || Physics.Raycast(colliderTop2 - new Vector3(0, jumpInHeight2, 0), (colliderBottom2 - colliderTop2), out hit, height2, collisionLayers)
-            || Physics.Raycast(colliderLeft2 - new Vector3(0, jumpInHeight2, 0), (colliderRight2 - colliderLeft2), out hit, width2, collisionLayers)
-            || Physics.Raycast(colliderRight2 - new Vector3(0, jumpInHeight2, 0), (colliderLeft2 - colliderRight2), out hit, width2, collisionLayers))
+        float height = (colliderTop2 - colliderBottom2).magnitude, width = (colliderRight2 - colliderLeft2).magnitude;
+        if (Physics.Raycast(colliderBottom2 - new Vector3(0, jumpInHeight2, 0), (colliderTop2 - colliderBottom2), out hit, height, collisionLayers) || Physics.Raycast(colliderTop2 - new Vector3(0, jumpInHeight2, 0), (colliderBottom2 - colliderTop2), out hit, height, collisionLayers)
+            || Physics.Raycast(colliderLeft2 - new Vector3(0, jumpInHeight2, 0), (colliderRight2 - colliderLeft2), out hit, width, collisionLayers)
+            || Physics.Raycast(colliderRight2 - new Vector3(0, jumpInHeight2, 0), (colliderLeft2 - colliderRight2), out hit, width, collisionLayers))
         {
 
             // Only a hit on the "Water" layer resets the timers, and only while swimming is
