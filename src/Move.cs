@@ -75,7 +75,7 @@ public class Move : MonoBehaviour
 
     }
 
-    void jumpp()
+    void Jump()
     {
         // Space lifts for 0.32 s of holding, and releasing resets the timer. At a 0.02 s step and
         // jumpForce 10, that is 16 steps of 0.2, about 3.2 units.
@@ -128,7 +128,7 @@ public class Move : MonoBehaviour
     }
     void FixedUpdate()
     {
-        jumpp();
+        Jump();
         Crouching();
         Dive();
         Long_Jump();
@@ -161,7 +161,7 @@ public class Move : MonoBehaviour
             velosidadRotacion = rotacionInicial;
             if (y > -0.99f)//bakrflip
             {
-                // Space also drives jumpp this step, so both lifts add. The net backflip rise per
+                // Space also drives Jump this step, so both lifts add. The net backflip rise per
                 // step is (jumpforses - down_Speed) * dt, e.g. (10 - 4) * 0.02 = 0.12.
                 if (Input.GetKey(KeyCode.Space))
                 {
@@ -196,7 +196,7 @@ public class Move : MonoBehaviour
             if (Divee_T < 0.35f)
             {
                 Divee = true;
-                // Until L is released, jumpp lifts by zero.
+                // Until L is released, Jump lifts by zero.
                 jumpForce = 0;
                 anim.SetBool("divee", true);
                 // The forward step scales with DiveSpeed squared: DiveSpeed 5 at a 0.02 s step
@@ -262,7 +262,7 @@ public class Move : MonoBehaviour
         {
 
             Walll = true;
-            this.Wall_Jumping();
+            Wall_Jumping();
             // Wall contact counts as grounded until the wall is left.
             isGrounded = true;
         }

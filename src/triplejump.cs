@@ -25,7 +25,7 @@ public class triplejump : MonoBehaviour
             {
                 jumpForce = 2;
                 jump = true;
-                this.transform.Translate(Vector3.up * jumpForce * Time.deltaTime);
+                transform.Translate(Vector3.up * jumpForce * Time.deltaTime);
             }
             else
             {
@@ -40,7 +40,7 @@ public class triplejump : MonoBehaviour
                 {
                     secondJump = 800;
                     jump = true;
-                    this.transform.Translate(Vector3.up * secondJump * Time.deltaTime);
+                    transform.Translate(Vector3.up * secondJump * Time.deltaTime);
                 }
                 else
                 {
