@@ -47,13 +47,6 @@ public class walls : MonoBehaviour
             isGrounded = false;
         }
         // Leaving any collider, a wall or the ground, clears Walll.
-        if (collision.gameObject.CompareTag("Wall"))
-        {
-            Walll = false;
-        }
-        else
-        {
-            Walll = false;
-        }
+        Walll = false;
     }
 }
