@@ -77,8 +77,8 @@ public class Move : MonoBehaviour
 
     void Jump()
     {
-        // Space lifts for 0.32 s of holding, and releasing resets the timer. At a 0.02 s step and
-        // jumpForce 10, that is 16 steps of 0.2, about 3.2 units.
+        // Space lifts until 0.32 s of holding, and releasing resets the timer. The timer grows
+        // first, so at a 0.02 s step and jumpForce 10 that is 15 steps of 0.2, 3.0 units.
         if (Input.GetKey(KeyCode.Space))
         {
             saltar_T += 1f * Time.deltaTime;
